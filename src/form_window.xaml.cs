@@ -1,4 +1,5 @@
 using microsensys.DevTools;
+using microsensys.DevTools.Serializer;
 using microsensys.MPC;
 using microsensys.MPC.Contents;
 using microsensys.MPC.Events;
