@@ -118,11 +118,14 @@ namespace iID_MPCDataLoad
             if (result == MessageBoxResult.Yes)
             {
                 // Save data to XML
-                SaveToXML(_savePath, DataSetList, ref _resultString);
-                // The list is cleared after the result message whatever SaveToXML returned.
+                bool _saved = SaveToXML(_savePath, DataSetList, ref _resultString);
+                // The list is cleared after the result message, and only when the file was saved.
                 MessageBox.Show(_resultString, "Information", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 Tracer.WriteLine(_resultString);
-                ClearData();
+                if (_saved)
+                {
+                    ClearData();
+                }
             }
             else
             {
@@ -233,17 +236,17 @@ namespace iID_MPCDataLoad
             }
 
             /*
-             * if the file exists and should not be overwritten, add an index to the
-             * file name until an unused file name is found
+             * if the file exists and should not be overwritten, copy it to its name with
+             * the first unused index added, and save the new file under the name
              */
-            if (File.Exists(_savePath))
+            if (File.Exists(_savePath + _save))
             {
                 MessageBoxResult result = MessageBox.Show("The file exist, would you like overwrite it?",
                     "Information", MessageBoxButton.YesNo, MessageBoxImage.Question);
                 if (result == MessageBoxResult.No)
                 {
                     _savePath = _savePath + _save;
-                    _savePath = _savePath.Substring(0, _path.LastIndexOf("."));
+                    _savePath = _savePath.Substring(0, _savePath.LastIndexOf("."));
                     _savePath = _savePath.Contains("(") ? _savePath.Substring(0, _savePath.LastIndexOf("(")) : _savePath;
                     int count = 1;
                     while (File.Exists(String.Format(_savePath + "({0}).xml", count.ToString())))
@@ -253,7 +256,8 @@ namespace iID_MPCDataLoad
                     _savePath=String.Format(_savePath + "({0}).xml", count.ToString());
                     try
                     {
-                        System.IO.File.Copy(_path, _savePath);
+                        System.IO.File.Copy(_path + "\\" + _save, _savePath);
+                        _savePath = _path + "\\";
                     }
                     catch
                     {
