@@ -205,8 +205,7 @@ namespace iID_MPCDataLoad
                 lvwMain.DataContext = m_Data.DataSets;
                 // A binding with no path binds ItemsSource to the DataContext itself, which is the
                 // DataSets table.
-                Binding b = new Binding();
-                lvwMain.SetBinding(ItemsControl.ItemsSourceProperty, b);
+                lvwMain.SetBinding(ItemsControl.ItemsSourceProperty, new Binding());
             }
             catch (Exception error)
             {

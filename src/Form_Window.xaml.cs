@@ -393,7 +393,6 @@ namespace iID_MPCDataLoad
         /// <returns>True if a valid XML file could be found and loading was succesful, false otherwise.</returns>
         public bool LoadFromXML(string _path, ref DatasetList _datasetList, ref string _resultString)
         {
-            string file = _path;
             _resultString = "";
             // A missing file returns false with an empty _resultString. A failed or throwing load
             // returns false with an error text, which lets callers tell the two apart.
@@ -406,13 +405,13 @@ namespace iID_MPCDataLoad
                     return true;
                 else
                 {
-                    _resultString = string.Format("Error: Unable loading datasets from {0}", file);
+                    _resultString = string.Format("Error: Unable loading datasets from {0}", _path);
                     return false;
                 }
             }
             catch
             {
-                _resultString = string.Format("Error: Unable loading datasets from {0}", file);
+                _resultString = string.Format("Error: Unable loading datasets from {0}", _path);
                 return false;
             }
         }
