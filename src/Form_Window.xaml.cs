@@ -45,12 +45,12 @@ namespace iID_MPCDataLoad
         Communication m_comm;
         bool readOnlyNewDataSets;
         int WaitBetweenChecks;
-        bool ResetPontersAfterRead;
+        bool ResetPointersAfterRead;
 
         CommunicationSettings appSettings;
         ReaderInfoEventArgs current_info;
         MemoryEventArgs current_data;
-        int countereceived;
+        int counterReceived;
         int tries;
 
         private Form_Dataset DataSets;
@@ -234,17 +234,17 @@ namespace iID_MPCDataLoad
                             // that window closes.
                             listDataSets.Add(ds);
 
-                            countereceived++;
+                            counterReceived++;
                             break;
                         case ConversionEventInfo.FinishConversion:
                             DataSets.AddNewDataSet(listDataSets);
                             // For example "Conversion COMPLETED (12 DataSet received)".
-                            DataSets.Label_Status.Content = string.Format("Conversion COMPLETED ({0} DataSet received)", countereceived);
-                            AddInfoToLog(string.Format("Read {0} DataSets", countereceived));
+                            DataSets.Label_Status.Content = string.Format("Conversion COMPLETED ({0} DataSet received)", counterReceived);
+                            AddInfoToLog(string.Format("Read {0} DataSets", counterReceived));
 
                             // The counter is reset for the next read, but listDataSets keeps its
                             // contents until the dialog closes.
-                            countereceived = 0;
+                            counterReceived = 0;
                             DataSets.button_Save.IsEnabled = true;
                             break;
 
@@ -514,7 +514,7 @@ namespace iID_MPCDataLoad
                 }
 
                 readOnlyNewDataSets = appSettings.ReadOnlyNewDatasets;
-                ResetPontersAfterRead = appSettings.ResetPointersAfterRead;
+                ResetPointersAfterRead = appSettings.ResetPointersAfterRead;
                 WaitBetweenChecks = appSettings.WaitBetweenChecks;
             }
             catch (Exception ex)
@@ -532,7 +532,7 @@ namespace iID_MPCDataLoad
         private void SaveApplicationSettings()
         {
             appSettings.ReadOnlyNewDatasets = readOnlyNewDataSets;
-            appSettings.ResetPointersAfterRead = ResetPontersAfterRead;
+            appSettings.ResetPointersAfterRead = ResetPointersAfterRead;
             appSettings.WaitBetweenChecks = WaitBetweenChecks;
             Serializer.XML.SaveSettings.Save<CommunicationSettings>(GlobalVar.APPname, appSettings);
             Tracer.WriteLine("Application Setting Saved. \n");
@@ -555,7 +555,7 @@ namespace iID_MPCDataLoad
                 if (DataSets.ShowDialog() == true)
                     m_comm.CancelReadOperation();
                 // State is reset for the next load only after the dialog closes.
-                countereceived = 0;
+                counterReceived = 0;
                 this.listDataSets = new DatasetList();
                 this.button_LoadDataSets.IsEnabled = true;
             }
@@ -579,19 +579,19 @@ namespace iID_MPCDataLoad
            Form_Settings setting= new Form_Settings();
             setting.Owner = this;
             setting.ReadNewDatasets = this.readOnlyNewDataSets;
-            setting.ResetPoint = this.ResetPontersAfterRead;
+            setting.ResetPoint = this.ResetPointersAfterRead;
             setting.TimetoWait = this.WaitBetweenChecks.ToString();
             setting.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner;
             if (setting.ShowDialog() == true)
             {
                 this.readOnlyNewDataSets = setting.ReadNewDatasets;
-                this.ResetPontersAfterRead = setting.ResetPoint;
+                this.ResetPointersAfterRead = setting.ResetPoint;
                 // TimetoWait is text; Convert.ToInt32 throws on an empty or non-numeric string.
                 // New values go to the live connection here but are written to disk only when the
                 // window closes.
                 this.WaitBetweenChecks = Convert.ToInt32( setting.TimetoWait);
                 m_comm.ReadOnlyNewDatasets = this.readOnlyNewDataSets;
-                m_comm.ResetPointersAfterRead = this.ResetPontersAfterRead;
+                m_comm.ResetPointersAfterRead = this.ResetPointersAfterRead;
                 m_comm.WaitTimeBetweenChecks = this.WaitBetweenChecks;
             }
         }      
