@@ -269,11 +269,11 @@ namespace iID_MPCDataLoad
             {
                 // One record is added per dataset even if none of its entries match, leaving those
                 // fields empty.
-                foreach (Dataset sa in _datasetList.Datasets)
+                foreach (Dataset dataset in _datasetList.Datasets)
                 {
-                    T243_Info tem = new T243_Info();
-                    tem.Timestamp = sa.Timestamp.ToString("yyyy-MM-dd HH:mm:ss");
-                    foreach (Entry entry in sa.EntryList)
+                    T243_Info record = new T243_Info();
+                    record.Timestamp = dataset.Timestamp.ToString("yyyy-MM-dd HH:mm:ss");
+                    foreach (Entry entry in dataset.EntryList)
                     {
                         // Entries with a nonzero Status are skipped.
                         if (entry.Status == 0)
@@ -291,7 +291,7 @@ namespace iID_MPCDataLoad
                                         entry.Data.RemoveAt(l);
                                         l = entry.Data.IndexOf((byte)0);
                                     }
-                                       tem.Mess_stelle = ASCII.FromByteArray(entry.Data.ToArray());
+                                       record.Mess_stelle = ASCII.FromByteArray(entry.Data.ToArray());
                                     break;
                                 case "Sensor":
                                     // Expects tab-separated text: pressure value, pressure unit,
@@ -300,20 +300,20 @@ namespace iID_MPCDataLoad
                                     // first six characters "23.50 ", trims them to "23.50", and
                                     // gets °C. Fewer than three fields, or a third field shorter
                                     // than six characters, throws, and the whole save fails.
-                                    string ro = ASCII.FromByteArray(entry.Data.ToArray());
-                                    string[] ss = ro.Split('\t');
-                                    tem.Druck.Wert = ss[0].Trim();
-                                    tem.Druck.Unit = ss[1];
-                                    tem.Temperature.Wert = ss[2].Substring(0, 6).Trim();
+                                    string sensorText = ASCII.FromByteArray(entry.Data.ToArray());
+                                    string[] sensorFields = sensorText.Split('\t');
+                                    record.Druck.Wert = sensorFields[0].Trim();
+                                    record.Druck.Unit = sensorFields[1];
+                                    record.Temperature.Wert = sensorFields[2].Substring(0, 6).Trim();
                                     // Any 'C' in the third field selects Celsius. Everything else
                                     // is treated as Fahrenheit.
-                                    if (ss[2].IndexOf("C") >= 0)
+                                    if (sensorFields[2].IndexOf("C") >= 0)
                                     {
-                                        tem.Temperature.Unit = "°C";
+                                        record.Temperature.Unit = "°C";
                                     }
                                     else
                                     {
-                                        tem.Temperature.Unit = "°F";
+                                        record.Temperature.Unit = "°F";
                                     }
                                     break;
                                 default:
@@ -321,7 +321,7 @@ namespace iID_MPCDataLoad
                             }
                         }
                     }
-                    dl.Datasets.Add(tem);
+                    dl.Datasets.Add(record);
                 }
                 // The file goes to the folder plus the generated name. The success message shows
                 // only the folder, and Data_Saved is set only here.
